@@ -114,9 +114,9 @@ namespace Listbar
         /// <summary>
         /// Ends every connection still made and releases the connection point, so the provider is
         /// as new and the next add finds the connection point again. With nothing connected it does
-        /// nothing. Dispose calls it; it is a plain method, not the runtime's finalizer.
+        /// nothing. Dispose calls it.
         /// </summary>
-        public void Finalize()
+        private void Disconnect()
         {
             lock(this)
             {

@@ -970,12 +970,12 @@ namespace Listbar
         }
 
         /// <summary>
-        /// Runs the finalizer code directly and then tells the runtime not to run it again for this
-        /// object.
+        /// Ends every connection and releases the connection point, then tells the runtime not to
+        /// finalize this object.
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            this.Disconnect();
             System.GC.SuppressFinalize(this);
         }
     }
