@@ -29,16 +29,12 @@ namespace Listbar
         /// </summary>
         private void Init()
         {
-            COMTypes.IConnectionPoint pCP = null;
-
-            // IID of the DSSListbarEvents source interface, written as its 16 raw bytes. The Guid
-            // byte constructor needs exactly 16.
-            Guid IID_DSSListbarEvents = new Guid(new Byte[] {0x53,0x8B,0x13,0x15,0xB6,0x7E,0xD0,0x11,0x9B,0xB7,0x00,0x00,0xC0,0xF0,0x4C,0x96});
+            // IID of the DSSListbarEvents source interface, as its Guid attribute gives it.
+            Guid IID_DSSListbarEvents = typeof(DSSListbarEvents).GUID;
             // Throws a COMException if the control has no connection point for this interface. In
             // that case nothing is assigned and the next add tries again.
-            m_ConnectionPointContainer.FindConnectionPoint(ref IID_DSSListbarEvents, out pCP);
+            m_ConnectionPointContainer.FindConnectionPoint(ref IID_DSSListbarEvents, out m_ConnectionPoint);
 
-            m_ConnectionPoint = (COMTypes.IConnectionPoint)pCP;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
