@@ -57,13 +57,10 @@ namespace Listbar
 
 				DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
 				
-				int cookie;
 				// If Advise throws, the helper is never added to the list, so no remove method
-				// will try to unadvise it.
-				m_ConnectionPoint.Advise(helper, out cookie);
-				// The cookie is kept on the helper because Unadvise needs the same value to end
-				// this one connection.
-				helper.m_dwCookie = cookie;
+				// will try to unadvise it. The cookie is kept on the helper because Unadvise needs
+				// the same value to end this one connection.
+				m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
 				// Only the Click slot is set. A helper made here therefore never matches in
 				// another event's remove method.
 				helper.m_ClickDelegate = handler;
@@ -134,9 +131,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_GroupClickDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -187,9 +182,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_ListItemClickDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -239,9 +232,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_ListItemEnterDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -291,9 +282,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_ListItemExitDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -343,9 +332,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_MouseDownDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -395,9 +382,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_MouseEnterDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -447,9 +432,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_MouseExitDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -500,9 +483,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_MouseMoveDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -552,9 +533,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_MouseUpDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -604,9 +583,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_DblClickDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -656,9 +633,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OLEStartDragDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -708,9 +683,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OLEGiveFeedbackDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -760,9 +733,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OLESetDataDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -812,9 +783,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OLECompleteDragDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -864,9 +833,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OLEDragOverDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -916,9 +883,7 @@ namespace Listbar
 
                 DSSListbarEvents_SinkHelper helper = new DSSListbarEvents_SinkHelper();
                 
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OLEDragDropDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
