@@ -9,8 +9,9 @@ namespace Listbar.Tests
     
     
     /// <summary>
-    /// The jobs on the stand-in control: its events come from the provider that the control
-    /// creates from DSSListbarEvents_Event's ComEventInterfaceAttribute, as the runtime does.
+    /// Subscribing to, receiving, unsubscribing from and disposing the stand-in control's events,
+    /// which come from the provider that the control creates from DSSListbarEvents_Event's
+    /// ComEventInterfaceAttribute, as the runtime does.
     /// </summary>
     public class EventProviderTests
     {
